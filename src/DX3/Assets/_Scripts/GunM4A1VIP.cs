@@ -1,0 +1,160 @@
+using UnityEngine;
+
+public class GunM4A1VIP : BaseGun {
+
+	private int shootID;
+	private int reloadID;
+	private int changeWeaponID;
+	private int idleID;
+	private GunFlare gunFlare;
+	private FiringComp firingComp;
+	private BulletRenderer bulletRenderer;
+	private AccuracyProcessor accProcessor;
+	private BulletTracing bulletTrace;
+	private Transform grenadeLaunchHole;
+	private CoolDown coolDownGrenadeLaunch;
+
+	void Awake(){
+		BaseAwake ();
+		reloadLen = 2.5f;
+		offset = new Vector3 (0.03f, -1.56f, 0f);
+		showDownLen = 0.625f;
+		accuracyPerShot = 20f;
+		gunFlare = GetComponent<GunFlare> ();
+		firingComp = GetComponent<FiringComp> ();
+		bulletRenderer = GetComponent<BulletRenderer> ();
+		accProcessor = GetComponent<AccuracyProcessor> ();
+		bulletTrace = GetComponent<BulletTracing> ();
+		firingComp.SetActionWhenFirable (OnTimeToShoot);
+		firingComp.SetActionWhenOutOfBullet (delegate() {
+			OnPressReload ();
+		});
+	}
+
+	void OnTimeToShoot(){
+		if (IsAnimating (shootID) || IsAnimating (idleID)) {
+			animator.SetTrigger ("TriggerShoot");
+		}
+	}
+
+	void Start(){
+		base.BaseStart ();
+		shootID = Animator.StringToHash ("Shoot");
+		reloadID = Animator.StringToHash ("Reload");
+		changeWeaponID = Animator.StringToHash ("ChangeWeapon");
+		idleID = Animator.StringToHash ("Idle");
+		grenadeLaunchHole = Utils.FindDeepChild (transform, "GreLauncherHole");
+		coolDownGrenadeLaunch = new CoolDown (Configurator.Ins.GetM4A1VIPLaunchCoolDownTime ());
+	}
+
+	public override void PullTrigger(){
+		firingComp.PullTrigger ();
+	}
+
+	public override void ReleaseTrigger(){
+		firingComp.ReleaseTrigger ();
+		if (IsAnimating (shootID) || IsAnimating(idleID)) {
+			animator.SetTrigger ("TriggerIdle");
+		}
+	}
+
+	public override bool PerformShowDown(){
+		if (!IsAnimating (idleID)) {
+			return false;
+		}
+		animator.SetTrigger ("TriggerChangeWeapon");
+		return true;
+	}
+
+	public override void PerformShowUp(){
+		animator.SetTrigger ("TriggerShowWeapon");
+	}
+
+	public override void OnBulletOut(){
+		SoundPlayer.Ins.playSound (Constants.ZCSound.M4A1_Fire.ToString ());
+		gunFlare.Render ();
+		Ray aimRay = accProcessor.GetAimRay (true);
+		// Recoil
+		LeanTween.rotateAroundLocal (owner.gameObject, Vector3.right, -reCoil, 0f);
+		LeanTween.rotateAroundLocal (owner.gameObject, Vector3.right, reCoil, (float)Configurator.Ins.GetRecoilSpeed());
+		// Bullet tracing
+		HitInfo hitInfo = bulletTrace.Trace(aimRay, maxDistance, damagePerShot);
+		// Output bullet fx
+		bulletRenderer.Render (aimRay, hitInfo);
+	}
+
+	public override void OnPressReload(){
+		if ((IsAnimating (shootID) || IsAnimating (idleID)) && !firingComp.IsMaxBullet()
+			&& Controller.Ins.GetUsingGunAvailableBullets () > 0) {
+			firingComp.SetTrapDoorOpen (false);
+			animator.SetTrigger ("TriggerReload");
+			Invoker.invoke (delegate() {
+				firingComp.SetTrapDoorOpen (true);
+				firingComp.Reload ();
+			}, GetAnimReloadLen () + 0.2f);
+		}
+	}
+
+	public void OnAnimReloadClipOut(){
+		SoundPlayer.Ins.playSound (Constants.ZCSound.M4A1_ReloadClipOut.ToString ());
+	}
+
+	override protected void OnFinishedSetGunProperties(){
+		firingComp.Init (fireRate, clipSize);
+		accProcessor.Init (accuracyPerShot, maxAccuracy, Controller.Ins.getCanvasRect().rect.width, Controller.Ins.getCanvasRect().rect.height , Camera.main);
+	}
+
+	public void OnAnimReloadClipIn(){
+		SoundPlayer.Ins.playSound (Constants.ZCSound.M4A1_ReloadClipIn.ToString ());
+	}
+
+	public void OnAnimReloadDeploy(){
+		SoundPlayer.Ins.playSound (Constants.ZCSound.M4A1_ReloadDeploy.ToString ());
+	}
+
+	// Update is called once per frame
+	void Update () {
+		coolDownGrenadeLaunch.Cool (Time.deltaTime);
+	}
+
+	//Gun's ability is to launch a grenade
+	internal bool FireGrenade(){
+		if (!coolDownGrenadeLaunch.IsCool()) {
+			return false;
+		}
+		if (IsAnimating (shootID) || IsAnimating (idleID)) {
+			SoundPlayer.Ins.playSound (Constants.ZCSound.M4A1_GreLaunch.ToString ());
+			coolDownGrenadeLaunch.Heat (coolDownGrenadeLaunch.GetMaxValue());
+			animator.SetTrigger ("TriggerAbility");
+			GameObject createdGrenade = Instantiate (ResourceLoader.Ins.Load<Object> ("InGameWeapon/Grenade", true)) as GameObject;
+			createdGrenade.transform.position = grenadeLaunchHole.position;
+			createdGrenade.GetComponent<Rigidbody> ().AddForce (Camera.main.transform.forward * 10f , ForceMode.VelocityChange);
+
+			Invoker.invoke (delegate() {
+				SoundPlayer.Ins.playSound (Constants.ZCSound.GrenadeBoom.ToString ());
+				// Output boom fx
+				GameObject grenadeFx = Instantiate (ResourceLoader.Ins.Load<Object> ("Fx/GrenadeExplo", true)) as GameObject;
+				grenadeFx.transform.position = createdGrenade.transform.position;
+				Camera.main.gameObject.GetComponent<CameraShake>().ShakeCamera (1.5f, 0.05f);
+				// Zombie take damage from boom
+				BaseZombie[] zombies = FindObjectsOfType<BaseZombie>();
+				foreach(BaseZombie b in zombies){
+					b.ApplyExplosion(createdGrenade.transform.position, 25f);
+				}
+				Destroy(createdGrenade);
+				Invoker.invoke( delegate() {
+					Destroy(grenadeFx);
+				}, 2f);
+			}, 2f);
+			return true;
+		}
+		return false;
+	}
+
+	internal float GetAbilityCoolDownTime(){
+		if (coolDownGrenadeLaunch == null) {
+			return 0f;
+		}
+		return coolDownGrenadeLaunch.GetValue ();
+	}
+}
