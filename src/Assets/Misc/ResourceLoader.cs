@@ -20,6 +20,21 @@ public class ResourceLoader : MonoBehaviour {
         EventManager.fire(Constants.ZCEvent.ResourceLoaded.ToString(), null);
     }
 
+    public T Load<T>(string path) where T : Object {
+        return Load<T>(path, false);
+    }
+
+    public T Load<T>(string path, bool cache) where T : Object {
+        Object res;
+        if (!resourceCache.TryGetValue(path, out res)) {
+            res = UnityEngine.Resources.Load<T>(path);
+            if (cache) {
+                resourceCache.Add(path, res);
+            }
+        }
+        return res as T;
+    }
+
     public UnityEngine.Object GetMiscResource(string zcResName) {
         return dicMisc[zcResName];
     }

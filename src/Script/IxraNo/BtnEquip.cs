@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
 
 public class BtnEquip : MonoBehaviour

@@ -190,6 +190,17 @@ public class PlayerSave {
 			}
 			ins.curMissionIdx = 0;
 		}
+
+		int today = Utils.GetCurrentDayOfYear ();
+		if (ins.lastLoginDay != today) {
+			if (ins.lastLoginDay == today - 1 && ins.loginStreak < Configurator.Ins.GetDailyBonusCfg ().Count) {
+				ins.loginStreak++;
+			} else {
+				ins.loginStreak = 1;
+			}
+			ins.claimedLoginStreak = 0;
+			ins.lastLoginDay = today;
+		}
 	}
 
 	private void UpgradeVersion (int fromVersion){

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// marks a creeper path
+public class LinePath : MonoBehaviour {
+}
