@@ -82,6 +82,7 @@ public class Boomer : BaseZombie
                         EventManager.fire(Constants.ZCEvent.PlayerGetHit.ToString(), CreatePlayerGetHitInfo(10));
                     }
                 }
+                ApplyHitForceToBody(hitInfo, rids, null);
             }
         });
     }
