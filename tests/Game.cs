@@ -59,12 +59,12 @@ static class Level
         for (int i = (int)System.Math.Round(seconds * 30); i > 0; i--) Host.Frame(1f / 30);
     }
 
-    // Runs frames until a Boomer is in the scene, then until it stands at the destination.
+    // Runs frames until a living Boomer is in the scene, then until it stands at the destination.
     public static Boomer WaitForBoomer(bool atDestination = true)
     {
         for (int i = 0; i < 30 * 30; i++)
         {
-            Boomer[] boomers = Object.FindObjectsOfType<Boomer>();
+            Boomer[] boomers = System.Array.FindAll(Object.FindObjectsOfType<Boomer>(), b => b.GetCurrentHP() > 0);
             if (boomers.Length > 0 && (!atDestination || boomers[0].transform.position.z < 4.1f)) return boomers[0];
             Host.Frame(1f / 30);
         }

@@ -79,4 +79,107 @@ public class LevelTests
         Assert.Equal(0, PlayerSave.Ins.armorRemainHP);
         Assert.Equal(100, Object.FindObjectsOfType<Player>()[0].GetCurHP());
     }
+
+    [Fact]
+    public void HeadShotsCostHpByTheMultiplierAndTheDeathHurtsThePlayerNearby()
+    {
+        Level.Start();
+        List<object> gunHits = Level.Listen(Constants.ZCEvent.GunHit);
+        List<object> playerHits = Level.Listen(Constants.ZCEvent.PlayerGetHit);
+        List<object> deaths = Level.Listen(Constants.ZCEvent.ZombieDie);
+        Boomer boomer = Level.WaitForBoomer();
+        Level.Shoot();
+        Assert.Equal("vulnerableSpot", ((HitInfo)gunHits.Single()).rayCastInfo.collider.name);
+        Assert.Equal(150 - 2 * 25, boomer.GetCurrentHP());
+        Level.Shoot();
+        Level.Shoot();
+        Assert.Equal(0, boomer.GetCurrentHP());
+        Assert.Single(deaths);
+        Assert.Equal(10f, ((PlayerGetHitInfo)playerHits.Single()).dmg);
+        Assert.False(boomer.upper.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheMissionsLastZombieDiesInSlowMotion()
+    {
+        Level.Start();
+        List<object> success = Level.Listen(Constants.ZCEvent.OnMissionSuccess);
+        for (int killed = 0; killed < 4; killed++) Level.WaitForBoomer(false).ApplyExplosion(Vector3.zero, 25f);
+        Boomer last = Level.WaitForBoomer();
+        Level.Shoot();
+        Level.Shoot();
+        string output = Game.Output(() => {
+            IngameHUD.Ins.OnHoldDownFire();
+            Host.Frame(1f / 30);
+            IngameHUD.Ins.OnReleaseFire();
+        });
+        Assert.Equal(0.2f, Time.timeScale);
+        Assert.Contains("[sound] Sounds/Misc/SlowMo_1", output);
+        Assert.Single(success);
+        Level.Wait(2.5f);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void HoldingFBurnsTeslaEnergyAndTheZombieInTheCrosshairLosesHpEachSecond()
+    {
+        Level.Start();
+        GameObject teslaLine = GameObject.Find("PlayerContainer/Player/GunTesla").GetComponent<GunTesla>().teslaLine.gameObject;
+        Boomer boomer = Level.WaitForBoomer();
+        Host.Key(KeyCode.F, true);
+        Level.Wait(1f);
+        Assert.True(teslaLine.activeSelf);
+        Assert.InRange(boomer.GetCurrentHP(), 95, 105);
+        Level.Wait(4.1f);
+        Assert.False(teslaLine.activeSelf);
+        Assert.InRange(boomer.GetCurrentHP(), 0, 5);
+        Host.Key(KeyCode.F, false);
+    }
+
+    [Fact]
+    public void GrenadeThrowHidesTheGunModelAndRightHandInputUntilItExplodes()
+    {
+        Player player = Level.Start();
+        GameObject model = player.GetUsingGun().transform.Find("Model").gameObject;
+        Boomer boomer = Level.WaitForBoomer(false);
+        Level.Click("Canvas/HUD/btnThrowGrenade");
+        Assert.False(model.activeSelf);
+        Assert.False(IngameHUD.Ins.inputRightCorner.activeSelf);
+        string output = Game.Output(() => Level.Wait(1.6f));
+        Assert.Contains("[sound] Sounds/Misc/GrenadeExplose", output);
+        Assert.Equal(0, boomer.GetCurrentHP());
+        Assert.True(model.activeSelf);
+        Assert.True(IngameHUD.Ins.inputRightCorner.activeSelf);
+    }
+
+    [Fact]
+    public void AimDragTurnsTheViewWithinTheLimits()
+    {
+        Level.Start();
+        IDragHandler aim = GameObject.Find("Canvas/AimInput").GetComponent<IDragHandler>();
+        aim.OnDrag(new PointerEventData { delta = new Vector2(100, 0) });
+        Vector3 forward = Camera.main.transform.forward;
+        Assert.True(forward.x > 0.1f && forward.x < 0.9f);
+        aim.OnDrag(new PointerEventData { delta = new Vector2(10000, -10000) });
+        forward = Camera.main.transform.forward;
+        Assert.Equal(0f, forward.z, 3);
+        Assert.Equal(-Mathf.Sin(80 * Mathf.Deg2Rad), forward.y, 3);
+    }
+
+    [Fact]
+    public void PlayerDamageGoesToTheArmorUntilItIsGoneThenToHpDownToZero()
+    {
+        Player player = Level.Start();
+        PlayerSave.Ins.armorRemainHP = 40;
+        PlayerGetHitInfo hit = new PlayerGetHitInfo { zombie = Constants.ZCZombie.Boomer, dmg = 30 };
+        EventManager.fire(Constants.ZCEvent.PlayerGetHit.ToString(), hit);
+        Assert.Equal(10, player.GetCurArmor());
+        Assert.Equal(100, player.GetCurHP());
+        EventManager.fire(Constants.ZCEvent.PlayerGetHit.ToString(), hit);
+        Assert.Equal(0, player.GetCurArmor());
+        Assert.Equal(100, player.GetCurHP());
+        for (int i = 0; i < 4; i++) EventManager.fire(Constants.ZCEvent.PlayerGetHit.ToString(), hit);
+        Assert.Equal(0, player.GetCurHP());
+        Assert.True(player.IsDead());
+    }
 }

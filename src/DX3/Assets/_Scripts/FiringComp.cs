@@ -56,10 +56,14 @@ public class FiringComp : MonoBehaviour {
 
 	void Update(){
 		coolDown -= Time.deltaTime;
-		if (!isPullingTrigger || !isTrapDoorOpen || coolDown > 0) {
+		if (!isPullingTrigger || !isTrapDoorOpen) {
+			coolDown = Mathf.Max (coolDown, 0f);
 			return;
 		}
-		coolDown = fireInterval;
+		if (coolDown > 0) {
+			return;
+		}
+		coolDown += fireInterval;
 		if (remainBullet > 0) {
 			remainBullet--;
 			actionWhenFirable ();

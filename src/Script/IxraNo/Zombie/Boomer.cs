@@ -135,6 +135,7 @@ public class Boomer : BaseZombie
     // Update is called once per frame
     void Update()
     {
+        base.Update();
         if (!reachedDestination)
         {
             reachedDestination = IsReachedDestination(agent);
