@@ -12,7 +12,7 @@ static class Program
     static void Main(string[] args)
     {
         foreach (string evt in Enum.GetNames(typeof(Constants.ZCEvent)))
-            EventManager.registerIfNotRegister(evt, data => Console.WriteLine("[event] " + evt + " " + Format(data)));
+            EventManager.registerIfNotRegister(evt, data => Console.WriteLine(("[event] " + evt + " " + Format(data)).TrimEnd()));
         Scenes.Build(args.Length > 0 ? args[0] : "City");
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -76,7 +76,7 @@ public static class Scenes
         Root("walkerDestination").transform.position = new Vector3(0, 0, 1);
 
         GameObject playerContainer = Root("PlayerContainer");
-        GameObject cam = Child(playerContainer, "Main Camera", 0, 1.6f, 0);
+        GameObject cam = Child(playerContainer, "MainCamera", 0, 1.6f, 0);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();
         cam.AddComponent<CameraShake>();
