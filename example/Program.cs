@@ -35,10 +35,13 @@ static class Program
                 break;
             case "click":
                 Button button = Find(cmd[1]).GetComponent<Button>();
-                if (button.interactable && button.gameObject.activeInHierarchy) button.onClick.Invoke();
+                if (button.interactable) button.onClick.Invoke();
                 else Console.WriteLine("! " + cmd[1] + " cannot be clicked");
                 break;
-            case "send": Find(cmd[1]).SendMessage(cmd[2]); break;
+            case "send":
+                if (cmd.Length > 3) Find(cmd[1]).SendMessage(cmd[2], string.Join(" ", cmd.Skip(3)));
+                else Find(cmd[1]).SendMessage(cmd[2]);
+                break;
             case "drag":
                 PointerEventData drag = new PointerEventData { delta = new Vector2(float.Parse(cmd[2]), float.Parse(cmd[3])) };
                 Find(cmd[1]).GetComponent<IDragHandler>().OnDrag(drag);
@@ -62,6 +65,8 @@ static class Program
         string line = indent + t.name + (t.gameObject.activeSelf ? "" : " (inactive)");
         Text text = t.GetComponent<Text>();
         if (text != null) line += " \"" + text.text + "\"";
+        Image image = t.GetComponent<Image>();
+        if (image != null && image.color.a < 1) line += " alpha " + image.color.a.ToString("0.##");
         Button button = t.GetComponent<Button>();
         if (button != null && !button.interactable) line += " (not interactable)";
         if (t.localPosition.sqrMagnitude > 0) line += " pos " + t.localPosition;

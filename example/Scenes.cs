@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 
-public static class Scenes
+public static partial class Scenes
 {
     static List<GameObject> roots = new List<GameObject>();
 
@@ -13,8 +13,9 @@ public static class Scenes
     {
         Host.NewScene(name);
         roots.Clear();
-        City();
+        if (name == "Menu") Menu(); else City();
         foreach (GameObject root in roots) root.SetActive(true);
+        if (name == "Menu") OpenMenuScreens();
     }
 
     // An inactive root, activated once the whole scene is built, as Unity loads a scene.
@@ -45,7 +46,7 @@ public static class Scenes
     {
         Host.Register(path, () => {
             Console.WriteLine("[spawn] " + path);
-            GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+            GameObject go = new GameObject(path.Substring(path.LastIndexOf('/') + 1), typeof(RectTransform));
             go.SetActive(false);
             return build(go);
         });

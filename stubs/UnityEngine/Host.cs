@@ -118,18 +118,19 @@ namespace UnityEngine
         }
 
         // Calls a message method of a MonoBehaviour (private or inherited), logging what it throws, as Unity does.
-        internal static void Send(Behaviour target, string methodName)
+        internal static void Send(Behaviour target, string methodName, params object[] args)
         {
             MethodInfo method;
-            Tuple<Type, string> key = Tuple.Create(target.GetType(), methodName);
+            Tuple<Type, string> key = Tuple.Create(target.GetType(), methodName + args.Length);
             if (!methods.TryGetValue(key, out method))
             {
                 for (Type t = key.Item1; method == null && t != typeof(MonoBehaviour) && t != null; t = t.BaseType)
-                    method = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    method = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                        .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
                 methods[key] = method;
             }
             if (method == null || !(target is MonoBehaviour)) return;
-            try { method.Invoke(target, null); }
+            try { method.Invoke(target, args); }
             catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
         }
     }

@@ -99,10 +99,13 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-        public void SendMessage(string methodName)
+        public void SendMessage(string methodName) { SendMessage(methodName, new object[0]); }
+        public void SendMessage(string methodName, object value) { SendMessage(methodName, new[] { value }); }
+
+        void SendMessage(string methodName, object[] args)
         {
             foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour>().ToArray())
-                Host.Send(behaviour, methodName);
+                Host.Send(behaviour, methodName, args);
         }
 
         public static GameObject Find(string name)

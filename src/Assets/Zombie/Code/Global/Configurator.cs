@@ -49,8 +49,9 @@ public class Configurator {
 	};
 
 	private List<ChestRewardItem> listChestItemConfig = new List<ChestRewardItem> {
-		Chest (40, Constants.ItemType.Money, Constants.MoneyType.Cash, 500),
+		Chest (30, Constants.ItemType.Money, Constants.MoneyType.Cash, 500),
 		Chest (20, Constants.ItemType.Money, Constants.MoneyType.Gold, 5),
+		Chest (10, Constants.ItemType.Money, Constants.MoneyType.Gold, 20),
 		Chest (20, Constants.ItemType.Item, Constants.Item.Medkit, 1),
 		Chest (10, Constants.ItemType.Boost, Constants.BoostItem.Damage, 3),
 		Chest (10, Constants.ItemType.Boost, Constants.BoostItem.FireRate, 3)
