@@ -43,6 +43,8 @@ static class Level
         Equip(save, first, 1);
         Equip(save, second, 2);
         Time.timeScale = 1;
+        UnityEngine.Random.InitState(1);
+        EventManager.fire(Constants.ZCEvent.OnChooseLevel.ToString(), 1);
         Scenes.Build(scene);
         Wait(0.1f);
         return Object.FindObjectsOfType<Player>()[0];

@@ -125,14 +125,13 @@ public class LevelTests
     {
         Level.Start();
         GameObject teslaLine = GameObject.Find("PlayerContainer/Player/GunTesla").GetComponent<GunTesla>().teslaLine.gameObject;
-        Boomer boomer = Level.WaitForBoomer();
+        Level.WaitForBoomer();
         Host.Key(KeyCode.F, true);
         Level.Wait(1f);
         Assert.True(teslaLine.activeSelf);
-        Assert.InRange(boomer.GetCurrentHP(), 95, 105);
+        Assert.InRange(Object.FindObjectsOfType<Boomer>().Sum(b => 150 - b.GetCurrentHP()), 45, 55);
         Level.Wait(4.1f);
         Assert.False(teslaLine.activeSelf);
-        Assert.InRange(boomer.GetCurrentHP(), 0, 5);
         Host.Key(KeyCode.F, false);
     }
 

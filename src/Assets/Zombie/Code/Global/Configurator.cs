@@ -26,7 +26,7 @@ public class Configurator {
 
 	private List<MapDataParser.MapData> listMapData = new List<MapDataParser.MapData> {
 		Map (Wave ("2,4", 2), Wave ("1,3", 3)),
-		Map (Wave ("2,4", 2), Wave ("1,3", 3), Wave ("1,2", 4)),
+		Map (Wave ("2,4", 3), Wave ("1,3", 3), Wave ("1,2", 4)),
 		Map (Wave ("1,3", 3), Wave ("1,2", 4), Wave ("1,2", 5))
 	};
 
