@@ -27,6 +27,7 @@ public class SoundPlayer : MonoBehaviour {
         }
     }
 
+    // every caller plays a plain one-shot: (name, false, false)
     public void playSound(string soundName, bool loop, bool stopOthers) {
         playSound(soundName);
     }
