@@ -71,6 +71,10 @@ static class Program
         if (button != null && !button.interactable) line += " (not interactable)";
         if (t.localPosition.sqrMagnitude > 0) line += " pos " + t.localPosition;
         if (t is RectTransform rect && rect.sizeDelta.x != 0) line += " size " + rect.sizeDelta;
+        LineRenderer lineRenderer = t.GetComponent<LineRenderer>();
+        if (lineRenderer != null) line += " line " + string.Join(" ", Enumerable.Range(0, Math.Min(3, lineRenderer.numPositions)).Select(i => lineRenderer.GetPosition(i))) + " ...";
+        TeslaInShop tesla = t.GetComponent<TeslaInShop>();
+        if (tesla != null) line += " glow " + tesla.materialTesla.GetFloat("_GlowStrength").ToString("0.##");
         if (t.localRotation.w < 0.99999f) line += " facing " + t.forward;
         Console.WriteLine(line);
         foreach (Transform child in t) Show(child, indent + "  ");
