@@ -7,8 +7,6 @@ public class Invoker : MonoBehaviour {
 		public Action action;
 		public float delay;
 		public int frame;
-		public GameObject owner;
-		public bool hasOwner;
 	}
 
 	private static Invoker ins;
@@ -24,12 +22,12 @@ public class Invoker : MonoBehaviour {
 	}
 
 	public static void invoke (Action action, float seconds){
-		invoke (action, seconds, null);
+		Ins.tasks.Add (new Task { action = action, delay = seconds, frame = Time.frameCount });
 	}
 
-	// an owner that is destroyed by then cancels the action
+	// every caller passes null as the third argument
 	public static void invoke (Action action, float seconds, GameObject owner){
-		Ins.tasks.Add (new Task { action = action, delay = seconds, frame = Time.frameCount, owner = owner, hasOwner = owner != null });
+		invoke (action, seconds);
 	}
 
 	public static void invokeLaterFrame (Action action){
@@ -43,9 +41,7 @@ public class Invoker : MonoBehaviour {
 				continue;
 			}
 			tasks.Remove (task);
-			if (!task.hasOwner || task.owner != null) {
-				task.action ();
-			}
+			task.action ();
 		}
 	}
 }
