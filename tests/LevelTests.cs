@@ -20,13 +20,26 @@ public class LevelTests
     }
 
     [Fact]
-    public void DirectorShowsOneBarrelAtMostPlaysTheScenesMusicAndStopsItOnMissionSuccess()
+    public void DirectorShowsOneBarrelAtMostPlaysTheScenesMusicAndHorrorSoundBlinksTheCityLightAndStopsOnMissionSuccess()
     {
         string output = Game.Output(() => Level.Start(scene: "Subway"));
         Assert.InRange(Director.Ins.barrelsContainer.Cast<Transform>().Count(b => b.gameObject.activeSelf), 0, 1);
         Assert.Contains("[sound] Sounds/Misc/ZCHorrorTheme2 (loop)", output);
         output = Game.Output(() => EventManager.fire(Constants.ZCEvent.OnMissionSuccess.ToString(), null));
         Assert.Contains("[sound] stop Sounds/Misc/ZCHorrorTheme2", output);
+
+        foreach (string scene in new[] { "City", "Hospital" })
+        {
+            Assert.Contains("[sound] Sounds/Misc/walkandgrunt", Game.Output(() => Level.Start(scene: scene)));
+            bool blinked = false;
+            for (int i = 0; i < 45; i++)
+            {
+                Host.Frame(1f / 30);
+                blinked |= !Director.Ins.streetLightBub.activeSelf && !Director.Ins.lightBob.activeSelf;
+            }
+            Assert.Equal(scene == "City", blinked);
+            Assert.True(Director.Ins.streetLightBub.activeSelf && Director.Ins.lightBob.activeSelf);
+        }
     }
 
     [Fact]

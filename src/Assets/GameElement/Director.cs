@@ -64,6 +64,9 @@ public class Director : MonoBehaviour
 				SoundPlayer.Ins.TransitionToMusic (Constants.ZCSound.HorrorTheme2.ToString (), 2);	
 			}
 		}
+
+		PlayHorrorSound ();
+		BlinkStreetLight ();
 	}
 
 	private void PlayHorrorSound()
