@@ -75,6 +75,10 @@ static class Program
         if (lineRenderer != null) line += " line " + string.Join(" ", Enumerable.Range(0, Math.Min(3, lineRenderer.numPositions)).Select(i => lineRenderer.GetPosition(i))) + " ...";
         TeslaInShop tesla = t.GetComponent<TeslaInShop>();
         if (tesla != null) line += " glow " + tesla.materialTesla.GetFloat("_GlowStrength").ToString("0.##");
+        Player player = t.GetComponent<Player>();
+        if (player != null) line += " hp " + player.GetCurHP() + " armor " + player.GetCurArmor();
+        BaseZombie zombie = t.GetComponent<BaseZombie>();
+        if (zombie != null) line += " hp " + zombie.GetCurrentHP();
         if (t.localRotation.w < 0.99999f) line += " facing " + t.forward;
         Console.WriteLine(line);
         foreach (Transform child in t) Show(child, indent + "  ");
