@@ -55,6 +55,15 @@ public class GunTests
         Assert.Contains("[sound] Sounds/P90/P90_Shoot", HoldFire(0.1f));
     }
 
+    [Fact]
+    public void ChangeWeaponWithoutASecondGunKeepsTheFirstOneShooting()
+    {
+        Player player = Level.Start(Constants.ZCGun.Glock, Constants.ZCGun.None);
+        Level.Click("Canvas/HUD/InputRightCorner/btnChangeWeapon");
+        Assert.Equal(Constants.ZCGun.Glock, player.GetUsingGunName());
+        Assert.Contains(GlockFire, HoldFire(0.1f));
+    }
+
     [Theory]
     [InlineData(Constants.ZCGun.Glock, "Glock/Glock_Tieng Ban Sung")]
     [InlineData(Constants.ZCGun.P90, "P90/P90_Shoot")]
@@ -69,7 +78,7 @@ public class GunTests
     }
 
     [Fact]
-    public void AK47VIPAimButtonZoomsInAndOutAndItsReloadZoomsOut()
+    public void AK47VIPAimButtonZoomsInAndOutAndItsReloadOrAWeaponChangeZoomsOut()
     {
         Level.Start(Constants.ZCGun.AK47VIP);
         Level.Click("Canvas/HUD/btnAim");
@@ -83,6 +92,14 @@ public class GunTests
         Level.Click("Canvas/HUD/btnAim");
         Level.Wait(0.6f);
         HoldFire(3.5f);
+        Level.Wait(0.3f);
+        Assert.Equal(60f, Camera.main.fieldOfView);
+        Assert.Null(GameObject.Find("Canvas/HUD/AimHUD"));
+
+        Level.Wait(3f);
+        Level.Click("Canvas/HUD/btnAim");
+        Level.Wait(0.6f);
+        Level.Click("Canvas/HUD/InputRightCorner/btnChangeWeapon");
         Level.Wait(0.3f);
         Assert.Equal(60f, Camera.main.fieldOfView);
         Assert.Null(GameObject.Find("Canvas/HUD/AimHUD"));

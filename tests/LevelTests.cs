@@ -75,6 +75,20 @@ public class LevelTests
     }
 
     [Fact]
+    public void AWaveKilledAsItSpawnsStillWaitsTheWaveDelayBeforeTheNext()
+    {
+        Level.Start();
+        List<float> times = new List<float>();
+        for (int i = 0; i < 5; i++)
+        {
+            Level.WaitForBoomer(false).ApplyExplosion(Vector3.zero, 25f);
+            times.Add(Time.time);
+        }
+        Assert.True(times[2] - times[1] >= Configurator.Ins.GetWaveDelay());
+        Assert.True(times[3] - times[2] >= 1f && times[4] - times[3] >= 1f);
+    }
+
+    [Fact]
     public void BoomerWalksToTheDestinationFacesThePlayerAttacksAndItsExplosionHitsTheArmorFirst()
     {
         Level.Start();
@@ -134,9 +148,10 @@ public class LevelTests
     }
 
     [Fact]
-    public void HoldingFBurnsTeslaEnergyAndTheZombieInTheCrosshairLosesHpEachSecond()
+    public void HoldingFBurnsTeslaEnergyAndTheZombieInTheCrosshairLosesHpEachSecondToItsDeath()
     {
         Level.Start();
+        List<object> deaths = Level.Listen(Constants.ZCEvent.ZombieDie);
         GameObject teslaLine = GameObject.Find("PlayerContainer/Player/GunTesla").GetComponent<GunTesla>().teslaLine.gameObject;
         Level.WaitForBoomer();
         Host.Key(KeyCode.F, true);
@@ -145,6 +160,7 @@ public class LevelTests
         Assert.InRange(Object.FindObjectsOfType<Boomer>().Sum(b => 150 - b.GetCurrentHP()), 45, 55);
         Level.Wait(4.1f);
         Assert.False(teslaLine.activeSelf);
+        Assert.NotEmpty(deaths);
         Host.Key(KeyCode.F, false);
     }
 

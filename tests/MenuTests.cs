@@ -63,6 +63,21 @@ public class MenuTests
     }
 
     [Fact]
+    public void OfferwallRewardOpensThreeMoreChestsInTheChestSceneShownNow()
+    {
+        Transform canvas = Start();
+        Transform oldBottomMenu = canvas.Find("ChestScene/BottomMenu");
+        for (int i = 0; i < 3; i++) canvas.Find("ChestScene/Chests").GetChild(i).GetComponent<Button>().onClick.Invoke();
+        Transform chests = Start().Find("ChestScene/Chests");
+        for (int i = 0; i < 3; i++) chests.GetChild(i).GetComponent<Button>().onClick.Invoke();
+        EventManager.fire(Constants.ZCEvent.TapjoyOpenChestComplete.ToString());
+        Assert.False(chests.parent.Find("BottomMenu").gameObject.activeSelf);
+        Assert.True(oldBottomMenu.gameObject.activeSelf);
+        chests.GetChild(3).GetComponent<Button>().onClick.Invoke();
+        Assert.EndsWith("_opened", chests.GetChild(3).name);
+    }
+
+    [Fact]
     public void DailyBonusShowsSevenDaysWithTodaySelectedAndGivesTodaysRewardOnce()
     {
         Transform canvas = Start();
@@ -217,7 +232,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void StartSceneGlowFadesOutAndInWhileTheBackgroundDrifts()
+    public void StartSceneGlowFadesOutAndInWhileTheBackgroundDriftsUntilTheSceneIsLeft()
     {
         Transform canvas = Start();
         Image glow = canvas.Find("StartScene/Glow").GetComponent<Image>();
@@ -228,6 +243,12 @@ public class MenuTests
         Assert.InRange(glow.color.a, 0.4f, 0.6f);
         Level.Wait(8.4f);
         Assert.InRange(bg.localPosition.x, 9.5f, 10f);
+
+        Object.Destroy(canvas.Find("StartScene").gameObject);
+        Level.Wait(0.1f);
+        float alpha = glow.color.a;
+        Level.Wait(0.2f);
+        Assert.Equal(alpha, glow.color.a);
     }
 
     [Fact]

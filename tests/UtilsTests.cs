@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 public class UtilsTests
@@ -38,6 +39,15 @@ public class UtilsTests
         string output = Game.Output(() => Utils.AddItemForPlayer((Constants.ItemType)99, Constants.MoneyType.Gold, 5));
         Assert.Contains("can not add item", output);
         Assert.Equal(500, save.gold);
+    }
+
+    [Fact]
+    public void JsonTextLosesOnlyAByteOrderMark()
+    {
+        byte[] json = System.Text.Encoding.UTF8.GetBytes("{\"gold\":5}");
+        byte[] withMark = new byte[] { 0xEF, 0xBB, 0xBF }.Concat(json).ToArray();
+        Assert.Equal("{\"gold\":5}", Utils.GetJsonstringWithouBOM(withMark));
+        Assert.Equal("{\"gold\":5}", Utils.GetJsonstringWithouBOM(json));
     }
 
     [Fact]

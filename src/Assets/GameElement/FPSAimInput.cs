@@ -66,6 +66,6 @@ public class FPSAimInput : MonoBehaviour, IDragHandler {
 	public void SetSensitive( float sensitive )
 	{
 		this.sensitive = sensitive * 2;
-		this.sensitiveConst = new Vector2 (sensitive * 180 / Screen.width, sensitive * 180 / Screen.height);
+		this.sensitiveConst = new Vector2 (this.sensitive * 180 / Screen.width, this.sensitive * 180 / Screen.height);
 	}
 }

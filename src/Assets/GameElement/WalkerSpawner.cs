@@ -141,14 +141,14 @@ public class WalkerSpawner : MonoBehaviour
 		{
 			Constants.ZCResName resourceName = Prop.Ins.GetResourceName (zAboutToSpawn);
 
-			if (lastSpawnPoint != null)
+			if (lastSpawnPoint != null && listSpawnPoints.Count > 1)
 			{
 				listSpawnPoints.Remove (lastSpawnPoint);
 			}
 
 			GameObject spawnPoint = listSpawnPoints [Random.Range (0, listSpawnPoints.Count)];
 
-			if (lastSpawnPoint != null)
+			if (lastSpawnPoint != null && !listSpawnPoints.Contains (lastSpawnPoint))
 			{
 				listSpawnPoints.Add (lastSpawnPoint);
 			}
@@ -190,7 +190,10 @@ public class WalkerSpawner : MonoBehaviour
 				}
 			);
 
-			Invoker.invoke (SpawnWalker, GetRandomSpawnTime (currentWave));
+			if (!endWave)
+			{
+				Invoker.invoke (SpawnWalker, GetRandomSpawnTime (currentWave));
+			}
 		}
 
 		if (endWave && currentWaveIdx >= currentSpawnData.waves.Count - 1)

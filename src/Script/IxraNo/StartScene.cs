@@ -11,7 +11,7 @@ public class StartScene : MonoBehaviour {
 
         Color startOrColor = new Color(imgStartGlow.color.r, imgStartGlow.color.g, imgStartGlow.color.b);
         LeanTween.moveLocalX(imgBG.gameObject, 10, 10).setLoopPingPong();
-        LeanTween.value(1.0f, 0f, 1.0f).setLoopPingPong().setOnUpdate((float value) => {
+        LeanTween.value(imgStartGlow.gameObject, 1.0f, 0f, 1.0f).setLoopPingPong().setOnUpdate((float value) => {
             startOrColor.a = value;
             imgStartGlow.color = startOrColor;
         });

@@ -23,10 +23,10 @@ public class TeslaInShop : MonoBehaviour
 
     private void AnimGlow()
     {
-        LeanTween.value(0.25f, 1f, 1.0f).setOnUpdate((float newGlowValue) => {
+        LeanTween.value(gameObject, 0.25f, 1f, 1.0f).setOnUpdate((float newGlowValue) => {
             SetMaterialValue(newGlowValue);
         }).setOnComplete(()=> {
-            LeanTween.value(1.0f, 0.25f, 1.0f).setOnUpdate((float newGlowValue) => {
+            LeanTween.value(gameObject, 1.0f, 0.25f, 1.0f).setOnUpdate((float newGlowValue) => {
                 SetMaterialValue(newGlowValue);
             }).setDelay(2).setOnComplete(()=> {
                 AnimGlow();

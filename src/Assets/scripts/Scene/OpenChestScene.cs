@@ -32,12 +32,7 @@ public class OpenChestScene : MonoBehaviour
         });
 
         btnOpenByGold.onClick.AddListener(AdCallBackFiveGold);
-        EventManager.registerIfNotRegister(Constants.ZCEvent.TapjoyOpenChestComplete.ToString(), 
-        (object data) => { 
-            maxChestCanOpen+=3; 
-            DialogMan.Ins.ShowWaiting(false);
-            bottomMenu.gameObject.SetActive(false);
-        });
+        EventManager.registerIfNotRegister(Constants.ZCEvent.TapjoyOpenChestComplete.ToString(), OnTapjoyOpenChestComplete);
 
         Utils.FindDeepChild(bottomMenu, "btnNo").GetComponent<Button>().onClick.AddListener(()=> 
         {
@@ -49,6 +44,17 @@ public class OpenChestScene : MonoBehaviour
         PrintHelper.instance.HideByName("Canvas/StaticLayer/TopMenu/btnBack");
     }
 
+    void OnTapjoyOpenChestComplete(object data)
+    {
+        maxChestCanOpen+=3; 
+        DialogMan.Ins.ShowWaiting(false);
+        bottomMenu.gameObject.SetActive(false);
+    }
+
+    void OnDestroy()
+    {
+        EventManager.removeListener(Constants.ZCEvent.TapjoyOpenChestComplete.ToString(), OnTapjoyOpenChestComplete);
+    }
 
     void OnEnable()
     {

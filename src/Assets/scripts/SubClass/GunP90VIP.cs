@@ -66,7 +66,8 @@ public class GunP90VIP : BaseGun
         {
             laserRenderer.gameObject.SetActive(false);
             Invoker.invoke(()=>{
-                laserRenderer.gameObject.SetActive(true);}, 2f);
+                if (Controller.Ins.player.GetUsingGun() == this)
+                    laserRenderer.gameObject.SetActive(true);}, 2f);
         }
     }
 

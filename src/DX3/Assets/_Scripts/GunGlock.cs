@@ -68,7 +68,7 @@ public class GunGlock : BaseGun {
 		if (Controller.Ins.GetUsingGunAvailableBullets () == 0) {
 			return;
 		}
-		if (IsAnimating (shootID) || IsAnimating (idleID)) {
+		if ((IsAnimating (shootID) || IsAnimating (idleID)) && !firingComp.IsMaxBullet ()) {
 			firingComp.SetTrapDoorOpen (false);
 			animator.SetTrigger ("TriggerReload");
 			Invoker.invoke (delegate() {

@@ -162,6 +162,7 @@ public class BaseZombie : MonoBehaviour {
 				SubstractHP (totalHPLost);
 				if (IsDead ()) {
 					CancelInvoke ("ResumeAction");
+					EventManager.fire (Constants.ZCEvent.ZombieDie.ToString (), null, false);
 					Destroy (gameObject);
 				}
 			}

@@ -195,7 +195,10 @@ public class Player : MonoBehaviour {
 			gun.OnPressReload();
 		});
 		hud.SetActionOnPressChangeWeapon (()=>{
-			if (usingGun.PerformShowDown()){
+			if (GetOtherGun() != null && usingGun.PerformShowDown()){
+				if (aiming) {
+					OnTouchAim ();
+				}
 				BaseGun nextGun = GetOtherGun();
 				nextGun.PerformShowUp();
 				usingGun = nextGun;
