@@ -195,11 +195,11 @@ public class Player : MonoBehaviour {
 			gun.OnPressReload();
 		});
 		hud.SetActionOnPressChangeWeapon (()=>{
-			if (GetOtherGun() != null && usingGun.PerformShowDown()){
+			BaseGun nextGun = GetOtherGun();
+			if (nextGun != null && usingGun.PerformShowDown()){
 				if (aiming) {
 					OnTouchAim ();
 				}
-				BaseGun nextGun = GetOtherGun();
 				nextGun.PerformShowUp();
 				usingGun = nextGun;
 				initGunWithHUd (usingGun, hud);
