@@ -63,8 +63,7 @@ public class WalkerSpawner : MonoBehaviour
 		{
 			if (!this.outOfZombieToSpawn)
 			{
-				Constants.ZCEvent evt = Constants.ZCEvent.EndWave;
-				EventManager.fire (evt.ToString (), null);
+				EventManager.fire (Constants.ZCEvent.EndWave.ToString (), null);
 
 				currentWaveIdx++;
 				initWave (currentWaveIdx);
@@ -227,31 +226,31 @@ public class WalkerSpawner : MonoBehaviour
 	List<SpawnElement> createSpawnEle(MapDataParser.Wave wave)
 	{
 		SpawnElement walker = new SpawnElement();
-		walker.zombie = global::Constants.ZCZombie.Walker;
+		walker.zombie = Constants.ZCZombie.Walker;
 		walker.count = wave.walker;
 
 		SpawnElement skinner = new SpawnElement();
-		skinner.zombie = global::Constants.ZCZombie.Skinner;
+		skinner.zombie = Constants.ZCZombie.Skinner;
 		skinner.count = wave.skinner;
 
 		SpawnElement swat = new SpawnElement();
-		swat.zombie = global::Constants.ZCZombie.Swat;
+		swat.zombie = Constants.ZCZombie.Swat;
 		swat.count = wave.swat;
 
 		SpawnElement creeper = new SpawnElement();
-		creeper.zombie = global::Constants.ZCZombie.Creeper;
+		creeper.zombie = Constants.ZCZombie.Creeper;
 		creeper.count = wave.creeper;
 
 		SpawnElement boomer = new SpawnElement ();
-		boomer.zombie = global::Constants.ZCZombie.Boomer;
+		boomer.zombie = Constants.ZCZombie.Boomer;
 		boomer.count = wave.boomer;
 
 		SpawnElement witcher = new SpawnElement ();
-		witcher.zombie = global::Constants.ZCZombie.Witcher;
+		witcher.zombie = Constants.ZCZombie.Witcher;
 		witcher.count = wave.witcher;
 
 		SpawnElement nemesis = new SpawnElement ();
-		nemesis.zombie = global::Constants.ZCZombie.Nemesis;
+		nemesis.zombie = Constants.ZCZombie.Nemesis;
 		nemesis.count = wave.nemesis;
 
 		List<SpawnElement> listSpawnElement = new List<SpawnElement> ();
