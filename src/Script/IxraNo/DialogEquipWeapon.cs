@@ -49,9 +49,9 @@ public class DialogEquipWeapon : MonoBehaviour
 
     private void OnClickChangeWeapon(int slotNum)
     {
-        Constants.ZCGun con = PlayerSave.Ins.GetGunAtSlot(slotNum);
+        Constants.ZCGun gunAtSlot = PlayerSave.Ins.GetGunAtSlot(slotNum);
         PlayerSave.Ins.SetEquipGun(equipGun, slotNum);
-        equipGun = con;
+        equipGun = gunAtSlot;
         PlayerSave.Ins.Save();
 
         if (slotNum == 1) ChangeSlot(slot1, PlayerSave.Ins.GetGunAtSlot(1));

@@ -9,11 +9,11 @@ public class StartScene : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        Color startOrColor = new Color(imgStartGlow.color.r, imgStartGlow.color.g, imgStartGlow.color.b);
+        Color glowColor = new Color(imgStartGlow.color.r, imgStartGlow.color.g, imgStartGlow.color.b);
         LeanTween.moveLocalX(imgBG.gameObject, 10, 10).setLoopPingPong();
         LeanTween.value(imgStartGlow.gameObject, 1.0f, 0f, 1.0f).setLoopPingPong().setOnUpdate((float value) => {
-            startOrColor.a = value;
-            imgStartGlow.color = startOrColor;
+            glowColor.a = value;
+            imgStartGlow.color = glowColor;
         });
     }
 

@@ -74,7 +74,7 @@ public class GunTesla : BaseGun
             ReleaseTrigger();
         }
 
-        bool features = false;
+        bool firing = false;
         if (isPullingTrigger)
         {
             bulletEnergy -= Time.deltaTime;
@@ -82,7 +82,7 @@ public class GunTesla : BaseGun
 
             if (bulletEnergy > 0)
             {
-                features = true;
+                firing = true;
                 teslaLine.gameObject.SetActive(true);
 
                 Ray ray = Camera.main.ScreenPointToRay(new Vector3(Camera.main.pixelWidth * 0.5f, Camera.main.pixelHeight * 0.5f, 0f));
@@ -102,7 +102,7 @@ public class GunTesla : BaseGun
             }
         }
         
-        if (!features)
+        if (!firing)
         {
             teslaLine.gameObject.SetActive(false);
         }

@@ -18,20 +18,20 @@ public class ZCAnalyticsObject : MonoBehaviour
 
     private void LogMoney()
     {
-        bool shouldCallUpdateDbCount = false;
+        bool moneyChanged = false;
 
         if (prevDollar != PlayerSave.Ins.dollar)
         {
             prevDollar = PlayerSave.Ins.dollar;
-            shouldCallUpdateDbCount = true;
+            moneyChanged = true;
         }
         if (prevGold != PlayerSave.Ins.gold)
         {
             prevGold = PlayerSave.Ins.gold;
-            shouldCallUpdateDbCount = true;
+            moneyChanged = true;
         }
 
-        if (shouldCallUpdateDbCount)
+        if (moneyChanged)
         {
             ZCAnalytics.LogUserMoney();
         }
