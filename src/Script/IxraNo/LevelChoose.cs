@@ -8,7 +8,6 @@ public class LevelChoose : MonoBehaviour
 
     void Start()
     {
-        RectTransform rect = GetComponent<RectTransform>();
         Invoker.invokeLaterFrame(()=> { LeanTween.moveLocalY(gameObject, 0, 1).setLoopPingPong(); }
         );
 

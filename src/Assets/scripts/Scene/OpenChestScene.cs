@@ -97,7 +97,6 @@ public class OpenChestScene : MonoBehaviour
 
         for (int i = 0; i < chestItemConfigs.Count; ++i)
         {
-            ChestRewardItem rewardItem = chestItemConfigs[i];
             GameObject chest = Instantiate(ResourceLoader.Ins.Load<UnityEngine.Object>("UI/Chest")) as GameObject;
             chest.transform.SetParent(chestContainer);
             chest.transform.localPosition = Vector3.zero;

@@ -41,7 +41,7 @@ public class BaseZombie : MonoBehaviour {
 	}
 
 	protected float GetHPRatio(){
-		return (float)hp / initHP;
+		return hp / initHP;
 	}
 
 	protected void OnDead(){
@@ -58,9 +58,9 @@ public class BaseZombie : MonoBehaviour {
 
 		Rigidbody rid = GetRidBodyToAddForce (rids);
 		float maxDistance = 5f*5f;
-		float sqlMagnitude;
-		sqlMagnitude = Mathf.Min(((rid.transform.position - explosionPoint).sqrMagnitude), maxDistance);
-		float force = Mathf.Lerp (2, maxForce, 1 - (sqlMagnitude / maxDistance));
+		float sqrMagnitude;
+		sqrMagnitude = Mathf.Min(((rid.transform.position - explosionPoint).sqrMagnitude), maxDistance);
+		float force = Mathf.Lerp (2, maxForce, 1 - (sqrMagnitude / maxDistance));
 		SubstractHP (hp);
 		EnableRagDoll (rids, true);
 		rid.AddForce ((rid.transform.position - explosionPoint).normalized * force, ForceMode.VelocityChange);

@@ -63,37 +63,29 @@ public class Player : MonoBehaviour {
 		Vector3 localPos = Vector3.zero;
 		if (gun != Constants.ZCGun.None) {
 			if (gun == Constants.ZCGun.M4A1) {
-				GunM4A1 gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.M4A1_WithHand.ToString ())) as GameObject).GetComponent<GunM4A1> ();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.M4A1_WithHand.ToString ())) as GameObject).GetComponent<GunM4A1> ();
 			} if (gun == Constants.ZCGun.M4A1VIP) {
-				GunM4A1VIP gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.M4A1VIP_WithHand.ToString ())) as GameObject).GetComponent<GunM4A1VIP> ();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.M4A1VIP_WithHand.ToString ())) as GameObject).GetComponent<GunM4A1VIP> ();
 			}
 			else if (gun == Constants.ZCGun.Glock) {
-				GunGlock gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.Glock_WithHand.ToString())) as GameObject).GetComponent<GunGlock>();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.Glock_WithHand.ToString())) as GameObject).GetComponent<GunGlock>();
 			}
 			else if (gun == Constants.ZCGun.KSG) {
-				GunKSG gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.KSG_WithHand.ToString())) as GameObject).GetComponent<GunKSG>();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.KSG_WithHand.ToString())) as GameObject).GetComponent<GunKSG>();
 			}
 			else if (gun == Constants.ZCGun.P90) {
-				GunP90 gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.P90_WithHand.ToString())) as GameObject).GetComponent<GunP90>();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.P90_WithHand.ToString())) as GameObject).GetComponent<GunP90>();
 				localPos = new Vector3 (-4.43f, 0f, 0f);
 			}
 			else if (gun == Constants.ZCGun.P90VIP) {
-				GunP90VIP gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.P90VIP_WithHand.ToString())) as GameObject).GetComponent<GunP90VIP>();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.P90VIP_WithHand.ToString())) as GameObject).GetComponent<GunP90VIP>();
 				localPos = new Vector3 (-4.43f, 0f, 0f);
 			}
 			else if (gun == Constants.ZCGun.AK47) {
-				GunAK47 gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.AK47_WithHand.ToString())) as GameObject).GetComponent<GunAK47>();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.AK47_WithHand.ToString())) as GameObject).GetComponent<GunAK47>();
 			}
 			else if (gun == Constants.ZCGun.AK47VIP) {
-				GunAK47VIP gunObj = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.AK47VIP_WithHand.ToString())) as GameObject).GetComponent<GunAK47VIP>();
-				gunScript = gunObj;
+				gunScript = (GameObject.Instantiate (ResourceLoader.Ins.GetMiscResource (Constants.ZCResName.AK47VIP_WithHand.ToString())) as GameObject).GetComponent<GunAK47VIP>();
 				localPos = new Vector3 (-4.43f, 0f, 0f);
 			}
 
