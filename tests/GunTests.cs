@@ -128,9 +128,9 @@ public class GunTests
     }
 
     [Fact]
-    public void P90VIPLaserHidesWhileAGrenadeIsThrown()
+    public void P90VIPLaserHidesWhileAGrenadeIsThrownAndStaysOffOnceThePlayerChangesWeapon()
     {
-        Level.Start(Constants.ZCGun.P90VIP);
+        Level.Start(Constants.ZCGun.P90VIP, Constants.ZCGun.Glock);
         Level.Wait(1f);
         GameObject laser = ((GunP90VIP)Object.FindObjectsOfType<Player>()[0].GetUsingGun()).laserRenderer.gameObject;
         Assert.True(laser.activeSelf);
@@ -138,6 +138,13 @@ public class GunTests
         Assert.False(laser.activeSelf);
         Level.Wait(2.1f);
         Assert.True(laser.activeSelf);
+
+        foreach (float wait in new[] { 0.1f, 0.1f, 1.1f })
+        {
+            Level.Click("Canvas/HUD/InputRightCorner/btnChangeWeapon");
+            Level.Wait(wait);
+        }
+        Assert.False(laser.activeSelf);
     }
 
     [Fact]

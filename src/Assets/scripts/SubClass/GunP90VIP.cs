@@ -102,7 +102,8 @@ public class GunP90VIP : BaseGun
         animator.SetTrigger("TriggerShowWeapon");
         Invoker.invoke(()=>
         {
-            laserRenderer.gameObject.SetActive(true);
+            if (Controller.Ins.player.GetUsingGun() == this)
+                laserRenderer.gameObject.SetActive(true);
         }, 1f);
     }
 
